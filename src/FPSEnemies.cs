@@ -14,7 +14,7 @@ public class FPSEnemies : MonoBehaviour
     
     void Start()
     {
-        
+        EventManager.Onclicked += GetStarted;
     }
 
     public void GetStarted()

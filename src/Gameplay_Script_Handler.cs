@@ -56,8 +56,8 @@ public class Gameplay_Script_Handler : MonoBehaviour
         
         ConsoliGSSUtills.logScreen("User started playing : " + selectedLevel_Prefs);
         // The zoom hint animation plays once, only on level 5, and only while the "Tutorial" key
-        // is stored as 0; the key is then set to 1 so it does not play again.
-        if (PlayerPrefs.GetInt("Selected_level") == 5 && PlayerPrefs.GetInt("Tutorial", 1) == 0)
+        // is unset or 0; the key is then set to 1 so it does not play again.
+        if (PlayerPrefs.GetInt("Selected_level") == 5 && PlayerPrefs.GetInt("Tutorial", 0) == 0)
         {
             ZoomBtn.GetComponent<Animator>().enabled = true;
             PlayerPrefs.SetInt("Tutorial", 1);
@@ -418,7 +418,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         GameObject.Find("Button Sound").GetComponent<AudioSource>().Play();
         level_complete_or_fail_event = false;
         level_complete.SetActive(false);
-        if (selectedLevel_Prefs < totalLevels.Length)
+        if (selectedLevel_Prefs < totalLevels.Length - 1)
         {
             PlayerPrefs.SetInt("Selected_level", PlayerPrefs.GetInt("Selected_level", 1) + 1);
             selectedLevel_Prefs = PlayerPrefs.GetInt("Selected_level", 1);

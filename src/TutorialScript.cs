@@ -13,6 +13,14 @@ public class TutorialScript : MonoBehaviour
 {
     public GameObject GamePlayTutorialButtons, forward, back, touchPAD, Shoot,text, image, GamePlayScript,FPSplayer,FPSButtons,PoliceCar,MapCamera;
     public bool isForward, isBack, hasShoot;
+    void Start()
+    {
+        // The tutorial starts on the objective's OK only until "Train" is set.
+        if (PlayerPrefs.GetInt("Train", 0) == 0)
+        {
+            EventManager.Onclicked += StartTutorial;
+        }
+    }
     public void StartTutorial()
     {
         GamePlayTutorialButtons.SetActive(true);
