@@ -21,6 +21,7 @@ public class GameplayScene
     public static GameplayScene Build()
     {
         GameplayScene scene = new GameplayScene();
+        ConsoliAds.Instance.rateUsURL = "https://play.google.com/store/apps/details?id=com.example.policechase";
         GameObject root = new GameObject("Gameplay");
         root.SetActive(false);
         scene.Fill(root.transform, PlayerPrefs.GetInt("Selected_level", 1));

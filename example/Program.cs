@@ -38,7 +38,6 @@ public static class Game
             string[] pair = pref.Split('=', 2);
             PlayerPrefs.SetInt(pair[0], int.Parse(pair[1]));
         }
-        ConsoliAds.Instance.rateUsURL = "https://play.google.com/store/apps/details?id=com.example.policechase";
         Host.BuildScene = index => scene = index == 1 ? GameplayScene.Build() : null;
         Host.Load(1);
     }
