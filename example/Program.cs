@@ -120,7 +120,8 @@ public static class Game
         Print("loading screen", handler.loadingScreenObject, "");
         Print("objective", handler.objective_dailoug, scene.objectiveText.text + (scene.okButton.activeSelf ? " [OK]" : ""));
         Print("pause", handler.pause_dailoug, "");
-        Print("level fail", handler.level_fail, Showing(handler.level_fail.transform.GetChild(3).gameObject) != null ? handler.level_fail.transform.GetChild(3).GetComponent<UnityEngine.UI.Text>().text : "");
+        Transform failReason = handler.level_fail.transform.GetChild(3);
+        Print("level fail", handler.level_fail, failReason.gameObject.activeSelf ? failReason.GetComponent<UnityEngine.UI.Text>().text : "");
         Print("level complete", handler.level_complete, "");
         Print("rate us", handler.rate_us_dialoug, "");
         Print("tutorial", scene.tutorial?.GamePlayTutorialButtons, scene.tutorial?.text.GetComponent<UnityEngine.UI.Text>().text);
