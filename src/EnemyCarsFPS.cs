@@ -19,15 +19,22 @@ public class EnemyCarsFPS : MonoBehaviour
     public GameObject OutBtn;
     public GameObject GamePlayScript;
     public GameObject PoliceCar;
+    float fullHealthBarScale;
 
     void Start()
     {
         inCar = true;
         OutBtn.SetActive(false);
+        fullHealthBarScale = HealthBar.transform.localScale.z;
 
-        // When "Train" is unset or 0, the on-foot player is spawned from the start.
+        // When "Train" is unset or 0, the on-foot player is spawned from the start, out of the
+        // gameplay handler's car when the inspector leaves PoliceCar empty.
         if (PlayerPrefs.GetInt("Train",0) == 0)
         {
+            if(PoliceCar == null)
+            {
+                PoliceCar = GamePlayScript.GetComponent<Gameplay_Script_Handler>().rcc_Controller.gameObject;
+            }
             PoliceCar.GetComponent<Spawn_FPS_Player_Object>().spawn_FPS_Player_OutSide_Car();
         }
     }
@@ -82,7 +89,7 @@ public class EnemyCarsFPS : MonoBehaviour
             Debug.Log("Health Decrease");
             // The bar only shrinks while health stays above zero. At zero or below it keeps its
             // last scale.
-            HealthBar.transform.localScale = new Vector3(HealthBar.transform.localScale.x,HealthBar.transform.localScale.y,HealthBar.transform.localScale.z * CurrHealth/100.0f);
+            HealthBar.transform.localScale = new Vector3(HealthBar.transform.localScale.x,HealthBar.transform.localScale.y,fullHealthBarScale * CurrHealth/100.0f);
         }
         CheckHealth();
     }

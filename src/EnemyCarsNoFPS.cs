@@ -18,10 +18,13 @@ public class EnemyCarsNoFPS : MonoBehaviour
     public GameObject OutBtn;
 
     public bool applybreaks;
+    bool completeStarted;
+    float fullHealthBarScale;
 
     void Start()
     {
         OutBtn.SetActive(false);
+        fullHealthBarScale = HealthBar.transform.localScale.z;
 
         // Always taken from this object, replacing any inspector value.
         rccCaontroller = gameObject.GetComponent<RCC_CarControllerV3>();
@@ -72,7 +75,7 @@ public class EnemyCarsNoFPS : MonoBehaviour
         if (CurrHealth > 0.0f)
         {
             Debug.Log("Health Decrease");
-            HealthBar.transform.localScale = new Vector3(HealthBar.transform.localScale.x, HealthBar.transform.localScale.y, HealthBar.transform.localScale.z * CurrHealth / 100.0f);
+            HealthBar.transform.localScale = new Vector3(HealthBar.transform.localScale.x, HealthBar.transform.localScale.y, fullHealthBarScale * CurrHealth / 100.0f);
         }
         CheckHealth();
     }
@@ -101,9 +104,10 @@ public class EnemyCarsNoFPS : MonoBehaviour
 
         if (applybreaks)
         {
-            // Under 0.1 the car counts as stopped, and the level completes 3 seconds later.
-            if (GetComponent<Rigidbody>().velocity.magnitude < 0.1)
+            // Under 0.1 the car counts as stopped, and the level completes 3 seconds later, once.
+            if (GetComponent<Rigidbody>().velocity.magnitude < 0.1 && !completeStarted)
             {
+                completeStarted = true;
                 StartCoroutine(Delay_Complete());
             }
         }

@@ -113,7 +113,8 @@ public class Gameplay_Script_Handler : MonoBehaviour
     void Update()
     {
 
-        if (Input.GetKeyDown(KeyCode.Escape))
+        // Escape pauses only while not already paused, failed or complete.
+        if (Input.GetKeyDown(KeyCode.Escape) && !pauseGame)
         {
             pause_game_play();
         }
@@ -355,7 +356,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
                 changeWeapons.SetActive(true);
                 if (PlayerPrefs.GetInt("Selected_level") == 5)
                 {
-                    PlayerPrefs.SetInt("Weapons", 1);
+                    PlayerPrefs.SetInt("Weapons", System.Math.Max(PlayerPrefs.GetInt("Weapons", 0), 1));
                 }
                 else
                 {

@@ -94,7 +94,7 @@ public class GameplayTests
     [Fact]
     public void EscapePausesAndResumeGoesOn()
     {
-        string output = Play("3", Then(Start, new[] { "esc", "wait 1" }));
+        string output = Play("3", Then(Start, new[] { "esc", "wait 1", "esc" }));
         Assert.True(Handler.pause_dailoug.activeSelf);
         Assert.False(Handler.gp_1.activeSelf);
         Assert.False(Handler.rcc_Controller.engineRunning);
@@ -189,6 +189,7 @@ public class GameplayTests
         Assert.Equal(80, racer.CurrHealth);
         Play(null, "ram 40");
         Assert.Equal(40, racer.CurrHealth);
+        Assert.Equal(0.4f, racer.HealthBar.transform.localScale.z, 4);
         Assert.False(racer.applybreaks);
         Play(null, "ram 45", "wait 2.1");
         Assert.Equal(0, racer.CurrHealth);
@@ -207,6 +208,7 @@ public class GameplayTests
         Assert.False(Game.scene.tutorial.GamePlayTutorialButtons.activeSelf);
         Assert.False(Game.scene.fpsPlayer.activeSelf);
         Assert.False(Game.scene.chasedCar.GetComponent<RCC_AICarController>().enabled);
+        Assert.Equal(0.2f, Game.scene.chasedCar.GetComponent<EnemyCarsFPS>().HealthBar.transform.localScale.z, 4);
         Play(null, "wait 2.2");
         Assert.False(Game.scene.chasedCar.activeSelf);
         Assert.True(Game.scene.enemies.gameObject.activeSelf);
@@ -216,6 +218,12 @@ public class GameplayTests
         Assert.Equal("Get Ready to shoot them all.", Game.scene.objectiveText.text);
         Play(null, Kills);
         Assert.True(Handler.level_complete.activeSelf);
+
+        // Untrained, the player starts on foot even when the inspector leaves PoliceCar empty.
+        Play("4 Train=0");
+        Game.scene.chasedCar.GetComponent<EnemyCarsFPS>().PoliceCar = null;
+        Play(null, "wait 0.1");
+        Assert.True(Game.scene.fpsPlayer.activeSelf && Game.scene.fpsUI.activeSelf);
     }
 
     [Fact]
@@ -319,6 +327,8 @@ public class GameplayTests
         Assert.True(Handler.level_complete.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("Weapons"));
         Play("10 Train=1", Then(Start, Wreck, Kills));
+        Assert.Equal(2, PlayerPrefs.GetInt("Weapons"));
+        Play("5", Then(Start, Kills));
         Assert.Equal(2, PlayerPrefs.GetInt("Weapons"));
     }
 
