@@ -21,7 +21,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
     public bool isSniperLevel = false;
     bool pauseGame = false;
     public Camera mainFps_Camera;
-    bool chapies;
+    bool weaponHintShown;
     void Awake()
     {
 
@@ -64,11 +64,11 @@ public class Gameplay_Script_Handler : MonoBehaviour
         }
         if (PlayerPrefs.GetInt("Chapies", 0) == 0)
         {
-            chapies = false;
+            weaponHintShown = false;
         }
         else
         {
-            chapies = true;
+            weaponHintShown = true;
         }
         // The weapon button appears once any weapon is unlocked; its hint animation runs once,
         // only after level 5 is passed and only on a non-sniper level, with "Chapies" marking it
@@ -76,7 +76,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         if (PlayerPrefs.GetInt("Weapons", 0) > 0)
         {
             changeWeapons.SetActive(true);
-            if (unlockedLevel_Prefs > 5 && !isSniperLevel &&!chapies)
+            if (unlockedLevel_Prefs > 5 && !isSniperLevel &&!weaponHintShown)
             {
                 changeWeapons.GetComponent<Animator>().enabled = true;
                 PlayerPrefs.SetInt("Chapies", 1);
