@@ -85,7 +85,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         // The level number indexes totalLevels directly, so index 0 is never loaded and a level
         // number at or past the array length loads no level object.
         if (selectedLevel_Prefs < totalLevels.Length) {
-            loadNextLevel(selectedLevel_Prefs);
+            loadLevel(selectedLevel_Prefs);
         }
         StartCoroutine(loadScreenDisplay());
 
@@ -433,7 +433,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
             Application.LoadLevel(0);
         }
     }
-    private void loadNextLevel(int levelNumber)
+    private void loadLevel(int levelNumber)
     {
         totalLevels[levelNumber].SetActive(true);
     }
