@@ -32,7 +32,7 @@ public class FPSEnemies : MonoBehaviour
         // The level completes 3 seconds after the count reaches zero or below.
         if(Criminals <= 0)
         {
-            StartCoroutine(Delay_Time());
+            StartCoroutine(Delay_Complete());
         }
     }
 
@@ -42,7 +42,7 @@ public class FPSEnemies : MonoBehaviour
         StartCoroutine(Delay_Fail());
     }
 
-    IEnumerator Delay_Time()
+    IEnumerator Delay_Complete()
     {
         yield return new WaitForSeconds(3f);
         GamePlayScript.GetComponent<Gameplay_Script_Handler>().level_complete_dailoug();
