@@ -27,8 +27,8 @@ public class Sniper : MonoBehaviour
     /// </summary>
     public void SpawnSniper()
     {
-        fps_player.transform.position = new Vector3(outSide_SpawnArea.transform.position.x, outSide_SpawnArea.transform.position.y, outSide_SpawnArea.transform.position.z);
-        gsh.mainFps_Camera.transform.parent.eulerAngles = new Vector3(outSide_SpawnArea.transform.eulerAngles.x, outSide_SpawnArea.transform.eulerAngles.y, outSide_SpawnArea.transform.eulerAngles.z);
+        fps_player.transform.position = outSide_SpawnArea.transform.position;
+        gsh.mainFps_Camera.transform.parent.eulerAngles = outSide_SpawnArea.transform.eulerAngles;
         fps_UI_Container.SetActive(true);
         car_UI_Container.SetActive(false);
         rcc_Camera.SetActive(false);

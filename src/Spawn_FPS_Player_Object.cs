@@ -10,7 +10,7 @@ public class Spawn_FPS_Player_Object : MonoBehaviour
 
     public void spawn_FPS_Player_OutSide_Car()
     {
-        fps_player.transform.position = new Vector3(outSide_SpawnArea.transform.position.x, outSide_SpawnArea.transform.position.y, outSide_SpawnArea.transform.position.z);
+        fps_player.transform.position = outSide_SpawnArea.transform.position;
         fps_player.SetActive(true);
         fps_UI_Container.SetActive(true);
         car_UI_Container.SetActive(false);
