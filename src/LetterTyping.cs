@@ -12,7 +12,7 @@ public class LetterTyping : MonoBehaviour
     {
         // The text is read before it is cleared, and the coroutine waits before its first append,
         // so the whole original string gets typed.
-        startPrinting(MyText.text.ToString());
+        startPrinting(MyText.text);
         MyText.text = string.Empty;
     }
     public void startPrinting(string str)
